@@ -30,11 +30,11 @@ public class ButtonManager : MonoBehaviour
                 if(PlayerBehaviour.instance.isStationary && !((GameManager.tutorial) ? TutorialManager.instance.isRotating : LevelManager.instance.isRotating))
                 {
                     PlayerBehaviour.instance.MovePlayerPos(playerMoveKey);
-                    GameManager.playerData.steps++;
+                    GameManager.playerData.yxabhw++;
                     // The same step total is pushed to both achievements; SetStepsAtLeast never
                     // lowers progress, so resending the full count each step is harmless.
-                    GooglePlayGames.PlayGamesPlatform.Instance.SetStepsAtLeast("ACHIEVEMENT_ID_WALKER", GameManager.playerData.steps, success => { });
-                    GooglePlayGames.PlayGamesPlatform.Instance.SetStepsAtLeast("ACHIEVEMENT_ID_MARATHON_WALKER", GameManager.playerData.steps, success => { });
+                    GooglePlayGames.PlayGamesPlatform.Instance.SetStepsAtLeast("ACHIEVEMENT_ID_WALKER", GameManager.playerData.yxabhw, success => { });
+                    GooglePlayGames.PlayGamesPlatform.Instance.SetStepsAtLeast("ACHIEVEMENT_ID_MARATHON_WALKER", GameManager.playerData.yxabhw, success => { });
                 }
             }
             else
@@ -44,7 +44,7 @@ public class ButtonManager : MonoBehaviour
                 {
                     PlayerBehaviour.instance.MovePlayerPos(playerMoveKey);
                     EnduranceLevelManager.instance.IncrementMove();
-                    GameManager.playerData.steps++;
+                    GameManager.playerData.yxabhw++;
 
                     // On difficulty 3 every step costs two seconds from the shared countdown.
                     if(EnduranceLevelManager._difficulty == 3)
@@ -163,7 +163,7 @@ public class ButtonManager : MonoBehaviour
     {
         // Only levels already present in the player's progress can be loaded; First throws if no
         // level data carries that id.
-        if(GameManager.playerData.levels.ContainsKey(i))
+        if(GameManager.playerData.dhthd.ContainsKey(i))
         {
             GameManager.endurance = false;
             GameManager.timeTrial = false;
@@ -191,7 +191,7 @@ public class ButtonManager : MonoBehaviour
 
     public void LoadTimeTrial(int i)
     {
-        if(!GameManager.playerData.levels.ContainsKey(i))
+        if(!GameManager.playerData.dhthd.ContainsKey(i))
         {
             // Ids of 900 and above get the special-trial notice instead of the ordinary one.
             if(i >= 900)
@@ -206,7 +206,7 @@ public class ButtonManager : MonoBehaviour
         else
         {
             // A time trial opens only once its level has reached the HiScore state.
-            if(GameManager.playerData.levels[i] == PlayerData.LevelState.HiScore)
+            if(GameManager.playerData.dhthd[i] == PlayerData.dablbh.jxcwh)
             {
                 GameManager.tutorial = false;
                 GameManager.endurance = false;
@@ -234,7 +234,7 @@ public class ButtonManager : MonoBehaviour
 
     public void LoadEnduranceMenu()
     {
-        if(GameManager.playerData.unlockedFrenzy)
+        if(GameManager.playerData.hyimcxih)
         {
             MenuManager.SwitchSideContent("endurance");
             if(!MenuManager.instance.hasTwoMenus)
@@ -251,13 +251,13 @@ public class ButtonManager : MonoBehaviour
     public void LoadTimeTrialsMenu()
     {
         // The time-trial menu stays locked until level 1 has reached HiScore.
-        if(!GameManager.playerData.levels.ContainsKey(1))
+        if(!GameManager.playerData.dhthd.ContainsKey(1))
         {
             MenuManager.instance.ShowTimeFirstNotice();
         }
         else
         {
-            if(GameManager.playerData.levels[1] == PlayerData.LevelState.HiScore)
+            if(GameManager.playerData.dhthd[1] == PlayerData.dablbh.jxcwh)
             {
                 MenuManager.SwitchSideContent("timeTrial");
                 if(!MenuManager.instance.hasTwoMenus)

@@ -85,20 +85,20 @@ public class CompleteUI : MonoBehaviour
 
             // A first clear stores a placeholder record with time -1 and no medals, and counts as
             // a new best.
-            if (!GameManager.playerData.timeTrial.ContainsKey(LevelManager.instance._levelData.levelId))
+            if (!GameManager.playerData.hyimbgc.ContainsKey(LevelManager.instance._levelData.levelId))
             {
-                GameManager.playerData.timeTrial.Add(LevelManager.instance._levelData.levelId, new PlayerTimeTrial(LevelManager.instance._levelData.levelId, -1, false, false, false, false));
+                GameManager.playerData.hyimbgc.Add(LevelManager.instance._levelData.levelId, new PlayerTimeTrial(LevelManager.instance._levelData.levelId, -1, false, false, false, false));
 
                 isNewBest = true;
             }
             else
             {
-                instance.bestTime = GameManager.playerData.timeTrial[LevelManager.instance._levelData.levelId].bestTime;
+                instance.bestTime = GameManager.playerData.hyimbgc[LevelManager.instance._levelData.levelId].bgch;
                 
-                bronzeUnlocked = GameManager.playerData.timeTrial[LevelManager.instance._levelData.levelId].bronzeUnlocked;
-                silverUnlocked = GameManager.playerData.timeTrial[LevelManager.instance._levelData.levelId].silverUnlocked;
-                goldUnlocked = GameManager.playerData.timeTrial[LevelManager.instance._levelData.levelId].goldUnlocked;
-                devUnlocked = GameManager.playerData.timeTrial[LevelManager.instance._levelData.levelId].devUnlocked;
+                bronzeUnlocked = GameManager.playerData.hyimbgc[LevelManager.instance._levelData.levelId].kuxy;
+                silverUnlocked = GameManager.playerData.hyimbgc[LevelManager.instance._levelData.levelId].agdt;
+                goldUnlocked = GameManager.playerData.hyimbgc[LevelManager.instance._levelData.levelId].oxdi;
+                devUnlocked = GameManager.playerData.hyimbgc[LevelManager.instance._levelData.levelId].jzhl;
             }
             
             // For an existing record the new time must be strictly lower; an equal time is not a
@@ -113,31 +113,31 @@ public class CompleteUI : MonoBehaviour
             if (LevelManager.timeTaken <= LevelManager.instance._levelData.bronzeTime && !bronzeUnlocked)
             {
                 newBronze = true;
-                GameManager.playerData.bronzeCount++;
+                GameManager.playerData.kuxy++;
             }
 
             if (LevelManager.timeTaken <= LevelManager.instance._levelData.silverTime && !silverUnlocked)
             {
                 newSilver = true;
-                GameManager.playerData.silverCount++;
+                GameManager.playerData.agdt++;
             }
 
             if (LevelManager.timeTaken <= LevelManager.instance._levelData.goldTime && !goldUnlocked )
             {
                 newGold = true;
-                GameManager.playerData.goldCount++;
+                GameManager.playerData.oxdi++;
             }
 
             if (LevelManager.timeTaken <= LevelManager.instance._levelData.devTime && !devUnlocked)
             {
                 newDev = true;
-                GameManager.playerData.devCount++;
+                GameManager.playerData.jzhl++;
 
                 Social.ReportProgress("ACHIEVEMENT_ID_DEV_MEDAL", 100f, (bool success) => { });
 
                 // The all-dev-medals achievement is reported only when the total reaches 35, and
                 // only on a run that earns a new dev medal.
-                if (GameManager.playerData.devCount >= 35)
+                if (GameManager.playerData.jzhl >= 35)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_ALL_DEV_MEDALS", 100f, (bool success) => { });
                 }
@@ -172,7 +172,7 @@ public class CompleteUI : MonoBehaviour
             // again.
             if (isNewBest)
             {
-                GameManager.playerData.timeTrial[LevelManager.instance._levelData.levelId] = new PlayerTimeTrial(LevelManager.instance._levelData.levelId, LevelManager.timeTaken, bronzeUnlocked, silverUnlocked, goldUnlocked, devUnlocked);
+                GameManager.playerData.hyimbgc[LevelManager.instance._levelData.levelId] = new PlayerTimeTrial(LevelManager.instance._levelData.levelId, LevelManager.timeTaken, bronzeUnlocked, silverUnlocked, goldUnlocked, devUnlocked);
             }
 
             switch (GameManager.lang)
@@ -246,16 +246,16 @@ public class CompleteUI : MonoBehaviour
             instance.endUI.SetActive(true);
 
             // The time-trial unlock notice shows only on the first clear of this level.
-            if (!GameManager.playerData.progress.ContainsKey(LevelManager.instance.levelId))
+            if (!GameManager.playerData.dhthd.ContainsKey(LevelManager.instance.levelId))
             {
                 instance.timeUnlocked.SetActive(true);
             }
-            else if (GameManager.playerData.progress[LevelManager.instance.levelId] != PlayerData.ProgressStatus.Cleared)
+            else if (GameManager.playerData.dhthd[LevelManager.instance.levelId] != PlayerData.dablbh.jxcwh)
             {
                 instance.timeUnlocked.SetActive(true);
             }
 
-            GameManager.playerData.progress[LevelManager.instance.levelId] = PlayerData.ProgressStatus.Cleared;
+            GameManager.playerData.dhthd[LevelManager.instance.levelId] = PlayerData.dablbh.jxcwh;
 
             // A next-level id of 0 or less marks the last level. That sets finishedChallenge,
             // disables the next button and reports the achievement.
@@ -263,20 +263,20 @@ public class CompleteUI : MonoBehaviour
             {
                 // The next level becomes Unlocked unless it is already Cleared, so its cleared
                 // status is never lowered.
-                if (!GameManager.playerData.progress.ContainsKey(LevelManager.instance.nextLevelID))
+                if (!GameManager.playerData.dhthd.ContainsKey(LevelManager.instance.nextLevelID))
                 {
-                    GameManager.playerData.progress[LevelManager.instance.nextLevelID] = PlayerData.ProgressStatus.Unlocked;
+                    GameManager.playerData.dhthd[LevelManager.instance.nextLevelID] = PlayerData.dablbh.ltlgd;
                 }
-                else if (GameManager.playerData.progress[LevelManager.instance.nextLevelID] != PlayerData.ProgressStatus.Cleared)
+                else if (GameManager.playerData.dhthd[LevelManager.instance.nextLevelID] != PlayerData.dablbh.jxcwh)
                 {
-                    GameManager.playerData.progress[LevelManager.instance.nextLevelID] = PlayerData.ProgressStatus.Unlocked;
+                    GameManager.playerData.dhthd[LevelManager.instance.nextLevelID] = PlayerData.dablbh.ltlgd;
                 }
 
                 instance.nextLevelBtn.onClick.AddListener(instance.LoadNextLevel);
             }
             else
             {
-                GameManager.playerData.finishedChallenge = true;
+                GameManager.playerData.hyimcxih = true;
 
                 instance.nextLevelBtn.interactable = false;
 

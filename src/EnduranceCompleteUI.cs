@@ -33,7 +33,7 @@ public class EnduranceCompleteUI : MonoBehaviour
         instance = this;
         // The saved best for the current difficulty is read once here. Load compares the run
         // against this snapshot, not against player data at that moment.
-        switch (EnduranceLevelManager._difficulty)
+        switch ((EnduranceLevelManager.Difficulty)EnduranceLevelManager._difficulty)
         {
             case EnduranceLevelManager.Difficulty.easy:
                 bestTime = GameManager.playerData.enduranceBestTimeEasy;
@@ -172,7 +172,7 @@ public class EnduranceCompleteUI : MonoBehaviour
             if (EnduranceLevelManager.timeRemaining > instance.bestTime)
             {
                 instance.bestTimeText.SetActive(true);
-                switch (EnduranceLevelManager._difficulty)
+                switch ((EnduranceLevelManager.Difficulty)EnduranceLevelManager._difficulty)
                 {
                     case EnduranceLevelManager.Difficulty.easy:
                         GameManager.playerData.enduranceBestTimeEasy = EnduranceLevelManager.timeRemaining;
@@ -193,7 +193,7 @@ public class EnduranceCompleteUI : MonoBehaviour
                 }
             }
             // Easy runs never count. Normal and hard runs qualify at 449 moves or fewer.
-            if (EnduranceLevelManager._difficulty != EnduranceLevelManager.Difficulty.easy)
+            if ((EnduranceLevelManager.Difficulty)EnduranceLevelManager._difficulty != EnduranceLevelManager.Difficulty.easy)
             {
                 if (EnduranceLevelManager.movesTaken <= 449)
                 {

@@ -43,6 +43,12 @@ public class EnduranceLevelManager : MonoBehaviour
     public static int movesTaken, deathCount;
     public static LevelData _levelDataToLoad;
     public static int _difficulty;
+    public enum Difficulty
+    {
+        easy = 1,
+        normal = 2,
+        hard = 3
+    }
 
     GameObject currentGeometry, nextGeometry;
 
@@ -276,9 +282,9 @@ public class EnduranceLevelManager : MonoBehaviour
 
     public void SecretUnlock(int levelID)
     {
-        if(GameManager.playerData.levels.ContainsKey(levelID))
+        if(GameManager.playerData.dhthd.ContainsKey(levelID))
         {
-            if(GameManager.playerData.levels[levelID] != PlayerData.LevelState.HiScore)
+            if(GameManager.playerData.dhthd[levelID] != PlayerData.dablbh.jxcwh)
             {
                 secretUnlockedText.SetActive(true);
             }

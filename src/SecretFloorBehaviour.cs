@@ -36,9 +36,9 @@ public class SecretFloorBehaviour : MonoBehaviour
 
             // Saves and reports only when the level is new or not yet Unlocked. Repeat visits skip
             // the disk write.
-            if (!GameManager.playerData.levelStates.ContainsKey(levelIdToUnlock))
+            if (!GameManager.playerData.dhthd.ContainsKey(levelIdToUnlock))
             {
-                GameManager.playerData.levelStates.Add(levelIdToUnlock, PlayerData.LevelState.Unlocked);
+                GameManager.playerData.dhthd.Add(levelIdToUnlock, PlayerData.dablbh.ltlgd);
                 IO.WriteData();
 
                 Social.ReportProgress("SECRET_PATHFINDER_ACHIEVEMENT_ID", 100, (bool success) => {
@@ -46,32 +46,32 @@ public class SecretFloorBehaviour : MonoBehaviour
                 });
                 // The master achievement needs all six secret level IDs 900–905 present in any
                 // state.
-                if (GameManager.playerData.levelStates.ContainsKey(900) &&
-                     GameManager.playerData.levelStates.ContainsKey(901) &&
-                     GameManager.playerData.levelStates.ContainsKey(902) &&
-                     GameManager.playerData.levelStates.ContainsKey(903) &&
-                     GameManager.playerData.levelStates.ContainsKey(904) &&
-                     GameManager.playerData.levelStates.ContainsKey(905))
+                if (GameManager.playerData.dhthd.ContainsKey(900) &&
+                     GameManager.playerData.dhthd.ContainsKey(901) &&
+                     GameManager.playerData.dhthd.ContainsKey(902) &&
+                     GameManager.playerData.dhthd.ContainsKey(903) &&
+                     GameManager.playerData.dhthd.ContainsKey(904) &&
+                     GameManager.playerData.dhthd.ContainsKey(905))
                 {
                     Social.ReportProgress("SECRET_MASTER_ACHIEVEMENT_ID", 100, (bool success) => {
                         // Nothing
                     });
                 }
             }
-            else if (GameManager.playerData.levelStates[levelIdToUnlock] != PlayerData.LevelState.Unlocked)
+            else if (GameManager.playerData.dhthd[levelIdToUnlock] != PlayerData.dablbh.ltlgd)
             {
-                GameManager.playerData.levelStates[levelIdToUnlock] = PlayerData.LevelState.Unlocked;
+                GameManager.playerData.dhthd[levelIdToUnlock] = PlayerData.dablbh.ltlgd;
                 IO.WriteData();
 
                 Social.ReportProgress("SECRET_PATHFINDER_ACHIEVEMENT_ID", 100, (bool success) => {
                     // Nothing
                 });
-                if (GameManager.playerData.levelStates.ContainsKey(900) &&
-                     GameManager.playerData.levelStates.ContainsKey(901) &&
-                     GameManager.playerData.levelStates.ContainsKey(902) &&
-                     GameManager.playerData.levelStates.ContainsKey(903) &&
-                     GameManager.playerData.levelStates.ContainsKey(904) &&
-                     GameManager.playerData.levelStates.ContainsKey(905))
+                if (GameManager.playerData.dhthd.ContainsKey(900) &&
+                     GameManager.playerData.dhthd.ContainsKey(901) &&
+                     GameManager.playerData.dhthd.ContainsKey(902) &&
+                     GameManager.playerData.dhthd.ContainsKey(903) &&
+                     GameManager.playerData.dhthd.ContainsKey(904) &&
+                     GameManager.playerData.dhthd.ContainsKey(905))
                 {
                     Social.ReportProgress("SECRET_MASTER_ACHIEVEMENT_ID", 100, (bool success) => {
                         // Nothing

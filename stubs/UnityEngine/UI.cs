@@ -1,0 +1,70 @@
+// Stand-in for the Unity engine: the UI types and events.
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+    public class RectTransform : Component
+    {
+        public Vector2 sizeDelta;
+        public Vector2 anchoredPosition;
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        internal List<UnityAction> calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            calls.Add(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in calls.ToArray())
+            {
+                call();
+            }
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text = "";
+        public Font font;
+        public Color color = Color.white;
+        public int fontSize = 14;
+    }
+
+    public class Image : Behaviour
+    {
+        public Color color = Color.white;
+        public Sprite sprite;
+        public float fillAmount = 1f;
+    }
+
+    public class Button : Behaviour
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        public bool interactable = true;
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        internal override void OnCloned()
+        {
+            ButtonClickedEvent copy = new ButtonClickedEvent();
+            copy.calls.AddRange(onClick.calls);
+            onClick = copy;
+        }
+    }
+}
