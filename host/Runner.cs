@@ -174,9 +174,9 @@ public class Runner
         if (PlayerBehaviour.instance)
         {
             Vector3 p = PlayerBehaviour.instance.transform.position;
-            int angle = GameManager.endurance ? EnduranceLevelManager.instance.currentAngle
-                : GameManager.tutorial && TutorialManager.instance ? TutorialManager.instance.currentAngle
-                : LevelManager.instance ? LevelManager.instance.currentAngle : 0;
+            int angle = LevelManager.instance ? LevelManager.instance.currentAngle
+                : TutorialManager.instance ? TutorialManager.instance.currentAngle
+                : EnduranceLevelManager.instance.currentAngle;
             sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "player: ({0:0.##}, {1:0.##}, {2:0.##}) camera angle {3}", p.x, p.y, p.z, angle));
         }
         if (ControlsManager.instance && ControlsManager.instance.gameObject.activeInHierarchy)
@@ -196,9 +196,10 @@ public class Runner
         return sb.ToString();
     }
 
+    // Animations print when played; an object that only holds one is not described.
     static void Describe(Transform t, int depth, StringBuilder sb)
     {
-        if (!t.gameObject.activeSelf)
+        if (!t.gameObject.activeSelf || t.GetComponent<Animation>() != null)
         {
             return;
         }
@@ -212,6 +213,12 @@ public class Runner
             foreach (Transform child in ChildrenOf(t))
             {
                 Parts(child, "", parts);
+            }
+            // a cover hides the rest of the button
+            string cover = parts.Find(p => p.EndsWith("Hidden"));
+            if (cover != null)
+            {
+                parts = new List<string> { cover };
             }
             if (parts.Count > 0)
             {
