@@ -66,6 +66,71 @@ public sealed class GameSession : IDisposable
         return Do("state");
     }
 
+    // Taps on the on-screen pad, where `state` shows its buttons.
+    public const string Down = "tap 324 176", Left = "tap 252 135", Right = "tap 252 218", Up = "tap 180 176";
+
+    /// <summary>A step on the pad and the time the roll takes.</summary>
+    public string Step(string pad)
+    {
+        return Do(pad, "wait 0.4");
+    }
+
+    /// <summary>The first live object of that name, depth first from the scene's roots.</summary>
+    public static Transform Find(string name)
+    {
+        foreach (GameObject root in Engine.Roots())
+        {
+            Transform found = Find(root.transform, name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    static Transform Find(Transform t, string name)
+    {
+        if (t.name == name)
+        {
+            return t;
+        }
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform found = Find(t.GetChild(i), name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>The save file as it is on disk.</summary>
+    public PlayerData Saved()
+    {
+        PlayerData live = GameManager.playerData;
+        IO.ReadData(false);
+        PlayerData saved = GameManager.playerData;
+        GameManager.playerData = live;
+        return saved;
+    }
+
+    /// <summary>A save with these levels unlocked (ltlgd) or cleared (jxcwh).</summary>
+    public static PlayerData Progress(int clearedUpTo, params int[] unlocked)
+    {
+        PlayerData data = new PlayerData();
+        for (int id = 0; id <= clearedUpTo; id++)
+        {
+            data.dhthd[id] = PlayerData.dablbh.jxcwh;
+        }
+        foreach (int id in unlocked)
+        {
+            data.dhthd[id] = PlayerData.dablbh.ltlgd;
+        }
+        return data;
+    }
+
     static void ResetStatics()
     {
         Assembly[] game = { typeof(GameManager).Assembly, typeof(GooglePlayGames.PlayGamesPlatform).Assembly };

@@ -48,7 +48,13 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Sprite sprite;
-        public float fillAmount = 1f;
+        float fill = 1f;
+
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = Mathf.Clamp01(value); }
+        }
     }
 
     public class Button : Behaviour
