@@ -31,8 +31,8 @@ public static class Levels
         data.startAngle = LevelManager.CamAngles.CAM_ANGLE_1;
         data.startPos = Vector3.zero;
         data.icon = new Sprite { name = "icon " + id };
-        data.timeGiven = 5;
-        data.timeGivenFrenzied = 3;
+        data.timeGiven = 6;
+        data.timeGivenFrenzied = 12;
 
         GameObject level = Engine.Template("Level " + id);
         int steps;
