@@ -22,7 +22,7 @@ public class Runner
         Frames(5);
     }
 
-    public void Frames(int n)
+    void Frames(int n)
     {
         for (int i = 0; i < n; i++)
         {

@@ -181,7 +181,7 @@ public static class Scenes
     }
 
     // The camera rig: CameraBehaviour, its Camera, and the on-screen pad that ControlsManager reads.
-    static ControlsManager Rig(Transform canvas, ButtonManager bm)
+    static ControlsManager Rig(Transform canvas)
     {
         GameObject rig = Build.Obj("CameraRig", null);
         rig.transform.rotation = Quaternion.Euler(0, CameraBehaviour.CAM_ANGLE_1, 0);
@@ -272,7 +272,7 @@ public static class Scenes
         manager.timeTakenDisplay = Build.Label("Timer", Build.Obj("TimerPanel", canvas, false).transform, "");
         manager.camControls = CamControls(canvas, () => bm.SwitchCam(true), () => bm.SwitchCam(false), true);
         manager.noRotateDisplay = Build.Obj("NoRotate", canvas, false);
-        Rig(canvas, bm).camBtns = manager.camControls;
+        Rig(canvas).camBtns = manager.camControls;
         Pause(canvas);
         Extras(canvas);
 
@@ -326,7 +326,7 @@ public static class Scenes
         tutorial.active = active;
         tutorial.inactive = inactive;
         ButtonManager bm = Build.Add<ButtonManager>(Build.Obj("ButtonManager", null));
-        ControlsManager controls = Rig(canvas, bm);
+        ControlsManager controls = Rig(canvas);
         controls.transform.parent.position = Vector3.up;
         tutorial.dPad = controls.gameObject;
         tutorial.dPad.SetActive(false);
@@ -366,7 +366,7 @@ public static class Scenes
         manager.secretUnlockedText = Build.Label("SecretUnlocked", canvas, "Secret level unlocked!", false).gameObject;
         manager.camControls = CamControls(canvas, () => bm.SwitchCam(true), () => bm.SwitchCam(false), true);
         manager.noRotateDisplay = Build.Obj("NoRotate", canvas, false);
-        Rig(canvas, bm).camBtns = manager.camControls;
+        Rig(canvas).camBtns = manager.camControls;
         Pause(canvas);
         Extras(canvas);
 

@@ -116,7 +116,7 @@ public sealed class GameSession : IDisposable
         return saved;
     }
 
-    /// <summary>A save with these levels unlocked (ltlgd) or cleared (jxcwh).</summary>
+    /// <summary>A save whose table holds jxcwh for the ids 0 to clearedUpTo and ltlgd for the others given.</summary>
     public static PlayerData Progress(int clearedUpTo, params int[] unlocked)
     {
         PlayerData data = new PlayerData();

@@ -43,6 +43,18 @@ public class TutorialTests
     }
 
     [Fact]
+    public void FallingOffTheTutorialFloorPutsThePlayerBackAtTheStart()
+    {
+        using (GameSession game = new GameSession().Launch())
+        {
+            game.Do("click Classic", "click Tutorial", "wait 11.5");
+            game.Do(GameSession.Down, "wait 1");
+            Assert.True(PlayerBehaviour.instance.transform.position.y < 0);
+            Assert.Contains("player: (0, 1, 0)", game.Do("wait 4", "state"));
+        }
+    }
+
+    [Fact]
     public void TheTutorialsExitMenuResumesOrLeaves()
     {
         using (GameSession game = new GameSession().Launch())

@@ -32,7 +32,7 @@ namespace UnityEngine
         static SceneEntry activeScene, pendingScene;
         static double scaledTime;
         internal static bool building;
-        public static int frame { get; private set; }
+        static int frame;
 
         public const float FrameTime = 0.02f;
 
@@ -380,7 +380,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message by name on the most derived class that declares it; an exception is logged and play goes on.</summary>
-        public static void Send(MonoBehaviour mb, string name, object argument)
+        internal static void Send(MonoBehaviour mb, string name, object argument)
         {
             MethodInfo m = FindMethod(mb.GetType(), name);
             if (m == null)
@@ -528,8 +528,6 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = FrameTime * Time.timeScale;
             scaledTime += Time.deltaTime;
-            Time.time = (float)scaledTime;
-            Time.unscaledTime += FrameTime;
 
             // 2. Start
             foreach (MonoBehaviour mb in Behaviours())
@@ -601,15 +599,11 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float fixedDeltaTime { get { return Engine.FrameTime; } }
-        public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float timeScale = 1f;
 
         internal static void Reset()
         {
             deltaTime = 0;
-            time = 0;
-            unscaledTime = 0;
             timeScale = 1f;
         }
     }
@@ -619,7 +613,6 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name;
         public int buildIndex;
     }
 
@@ -642,7 +635,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene()
         {
-            return new Scene { name = Engine.activeSceneName, buildIndex = Engine.activeBuildIndex };
+            return new Scene { buildIndex = Engine.activeBuildIndex };
         }
     }
 }

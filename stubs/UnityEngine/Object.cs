@@ -56,11 +56,6 @@ namespace UnityEngine
             return RuntimeHelpers.GetHashCode(this);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         internal Object CloneFields()
         {
             Object copy = (Object)MemberwiseClone();
@@ -105,10 +100,6 @@ namespace UnityEngine
         internal bool registered;
         public int layer;
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, true)
         {

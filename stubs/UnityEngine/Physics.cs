@@ -69,8 +69,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public Collider collider;
-        public float distance;
     }
 
     public static class Physics
@@ -210,7 +208,7 @@ namespace UnityEngine
                 if (t >= 0 && t <= maxDistance && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { transform = c.transform, collider = c, distance = t };
+                    hitInfo = new RaycastHit { transform = c.transform };
                 }
             }
             return best != float.MaxValue;
