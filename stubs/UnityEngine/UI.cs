@@ -24,11 +24,19 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
+        // A listener that throws is logged, as the event system does, and the others still run.
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray())
             {
-                call();
+                try
+                {
+                    call();
+                }
+                catch (System.Exception e)
+                {
+                    Engine.LogException(e);
+                }
             }
         }
     }
