@@ -264,8 +264,7 @@ public static class Scenes
     static void Level()
     {
         Transform canvas = Build.Obj("Canvas", null).transform;
-        GameObject managerObject = Build.Obj("LevelManager", null);
-        LevelManager manager = Build.Add<LevelManager>(managerObject);
+        LevelManager manager = Build.Add<LevelManager>(Build.Obj("LevelManager", null));
         ButtonManager bm = Build.Add<ButtonManager>(Build.Obj("ButtonManager", null));
         manager.player = Levels.Player();
         manager.levelNameText = Build.Label("LevelName", canvas, "");
