@@ -54,9 +54,10 @@ public static class Levels
             {
                 Tile(level.transform, x, 0, 0, x == steps);
             }
-            if (id == 1)
+            // Beside the second tile: level 1's floor unlocks 900, those of levels 3 to 7 unlock 901 to 905.
+            if (id == 1 || (id >= 3 && id <= 7))
             {
-                SecretFloor(level.transform, 1, 0, 1, 900);
+                SecretFloor(level.transform, 1, 0, 1, id == 1 ? 900 : 898 + id);
             }
         }
         GameObject restart = Build.At("Restart", level.transform, new Vector3(0, -60, 0));

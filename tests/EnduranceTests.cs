@@ -12,8 +12,9 @@ public class EnduranceTests
         return game;
     }
 
-    // Plays the current level's path to its goal and waits for the fall to the next one.
-    static string Play(GameSession game, int level)
+    // Plays the current level's path to its goal, with a step onto its secret floor and back if
+    // asked, and waits for the fall to the next one.
+    static string Play(GameSession game, int level, bool secret = false)
     {
         string output = "";
         if (level == 2)
@@ -26,7 +27,13 @@ public class EnduranceTests
         }
         else
         {
-            for (int i = 0; i < 2 + level % 3; i++)
+            int steps = 2 + level % 3;
+            if (secret)
+            {
+                output += game.Step(GameSession.Right) + game.Step(GameSession.Up) + game.Step(GameSession.Down);
+                steps--;
+            }
+            for (int i = 0; i < steps; i++)
             {
                 output += game.Step(GameSession.Right);
             }
@@ -115,6 +122,35 @@ public class EnduranceTests
             string again = game.Step(GameSession.Up);
             Assert.DoesNotContain("sound: secret", again);
             Assert.True(EnduranceLevelManager.timeRemaining < before);
+        }
+    }
+
+    [Fact]
+    public void OneRunCollectsAllSixSecretFloorsAndTheLastSecretLevelThenOpensFromTheClassicMenu()
+    {
+        using (GameSession game = Run("Normal"))
+        {
+            game.Do("wait 3");
+            for (int level = 1; level <= 7; level++)
+            {
+                string output = Play(game, level, level != 2);
+                if (level == 2)
+                {
+                    continue;
+                }
+                int unlocked = level == 1 ? 900 : 898 + level;
+                Assert.Contains("SECRET_PATHFINDER_ACHIEVEMENT_ID", output);
+                Assert.Equal(PlayerData.dablbh.ltlgd, game.Saved().dhthd[unlocked]);
+                Assert.Equal(level == 7, output.Contains("SECRET_MASTER_ACHIEVEMENT_ID"));
+            }
+
+            game.Do("click Pause", "wait 0.5", "click Exit", "click ExitYes", "wait 1", "click Classic", "click Level905", "wait 3");
+            for (int i = 0; i < 4; i++)
+            {
+                game.Step(GameSession.Right);
+            }
+            Assert.Contains("LevelId \"Level 905\"", game.Do("wait 1", "state"));
+            Assert.Equal(PlayerData.dablbh.jxcwh, game.Saved().dhthd[905]);
         }
     }
 
