@@ -18,6 +18,7 @@ public class ButtonActivator : MonoBehaviour
 
     private bool isDown;
     private bool currentActive;
+    private bool isSwapping;
 
     void Start()
     {
@@ -26,9 +27,9 @@ public class ButtonActivator : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        // Only layer 8 presses the button, and only while it is up, so a second overlap cannot
-        // start a second swap mid-animation.
-        if (col.gameObject.layer == 8 && !isDown)
+        // Only layer 8 presses the button, and only while it is up and no swap is running, so a
+        // second overlap cannot start a second swap mid-animation.
+        if (col.gameObject.layer == 8 && !isDown && !isSwapping)
         {
             AudioManager.PlaySFX(5);
             StartCoroutine(ExecuteButtonBehaviour());
@@ -56,6 +57,7 @@ public class ButtonActivator : MonoBehaviour
     private IEnumerator ExecuteButtonBehaviour()
     {
         isDown = true;
+        isSwapping = true;
 
         buttonObject.transform.localPosition = Vector3.up * 0.45f;
 
@@ -141,5 +143,7 @@ public class ButtonActivator : MonoBehaviour
 
             currentActive = false;
         }
+
+        isSwapping = false;
     }
 }

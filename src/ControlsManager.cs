@@ -124,10 +124,12 @@ public class ControlsManager : MonoBehaviour
             }
         }
 
-        if(PlayerPrefsManager.ControlType != 2 && !PauseManager.isPaused && !GameManager.tutorial)
+        // A release is read even while paused, so a touch that pauses or is held into the pause
+        // does not leave its drag running.
+        if(PlayerPrefsManager.ControlType != 2 && !GameManager.tutorial)
         {
             // whileDragging keeps a single swipe coroutine per touch until the finger lifts.
-            if(Input.GetMouseButton(0) && !whileDragging)
+            if(Input.GetMouseButton(0) && !whileDragging && !PauseManager.isPaused)
             {
                 if(!isDragging)
                 {

@@ -5,7 +5,12 @@ public class Goal : Waypoint
     // chain reaction of camera moving before level ends
     void OnTriggerEnter(Collider col)
     {
-        // Reacts to any collider, not just layer 8.
+        // Only the player (layer 8) reaches the goal.
+        if (col.gameObject.layer != 8)
+        {
+            return;
+        }
+
         StartCoroutine(CameraBehaviour.FollowPlayer());
 
         if (GameManager.endurance)

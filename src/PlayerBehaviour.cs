@@ -160,6 +160,7 @@ public class PlayerBehaviour : MonoBehaviour
                 // Note the floor player is contacting
                 contactFloor = col.GetComponent<Waypoint>();
                 contactWall = null;
+                walledID = -1;
 
                 // Sets player to be child of current floor (probably redundant if player never walks off walls)
                 transform.SetParent(col.transform);
@@ -481,18 +482,17 @@ public class PlayerBehaviour : MonoBehaviour
                     break;
                 case 0: // Positive X wall
                     transform.Rotate(new Vector3(0, (float)posDiff.z * -90, (float)posDiff.y * 90) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
-                    // These cases scale by Time.deltaTime instead of fixedDeltaTime.
-                    transform.Translate(toDisplace, (float)posDiff.y * Time.deltaTime / MOVEMENT_TIME, (float)posDiff.z * Time.deltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Translate(toDisplace, (float)posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, (float)posDiff.z * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
                     previousHeight = displacementY;
                     break;
                 case 1: // Positive Z wall
                     transform.Rotate(new Vector3((float)posDiff.y * -90, (float)posDiff.x * 90, 0) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
-                    transform.Translate((float)posDiff.x * Time.deltaTime / MOVEMENT_TIME, (float)posDiff.y * Time.deltaTime / MOVEMENT_TIME, toDisplace, Space.World);
+                    transform.Translate((float)posDiff.x * Time.fixedDeltaTime / MOVEMENT_TIME, (float)posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, toDisplace, Space.World);
                     previousHeight = displacementY;
                     break;
                 case 2: // Negative X wall
                     transform.Rotate(new Vector3(0, (float)posDiff.z * 90, (float)posDiff.y * -90) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
-                    transform.Translate(-toDisplace, (float)posDiff.y * Time.deltaTime / MOVEMENT_TIME, (float)posDiff.z * Time.deltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Translate(-toDisplace, (float)posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, (float)posDiff.z * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
                     previousHeight = displacementY;
                     break;
                 case 3: // Negative Z wall

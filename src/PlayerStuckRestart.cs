@@ -13,6 +13,8 @@ public class PlayerStuckRestart : MonoBehaviour
     private void OnTriggerEnter()
     {
         t = 1.5f;
+        // One countdown at a time: another entry restarts it.
+        StopAllCoroutines();
         StartCoroutine(RestartLevel());
     }
 

@@ -146,6 +146,9 @@ public class LevelTests
             Assert.Contains("player: (1, 1, 0) camera angle 1", game.State());
             game.Do("swipe 600 300 800 300", "wait 0.5");
             Assert.Contains("player: (1, 1, 0) camera angle 1", game.State());
+            // the tap that pauses ends its touch: a tap after the resume is no swipe
+            game.Do("click Pause", "click Resume", "wait 3.5", "tap 600 400", "wait 0.5");
+            Assert.Contains("player: (1, 1, 0) camera angle 1", game.State());
 
             // type 3: the left half moves, the right half turns
             PlayerPrefsManager.ControlType = 3;
