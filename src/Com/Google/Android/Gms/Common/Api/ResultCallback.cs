@@ -14,7 +14,7 @@ namespace Com.Google.Android.Gms.Common.Api
         /// <java-name>
         /// onResult
         /// </java-name>
-        void onResult(R arg_Result_1);
+        void onResult(R result);
 
     }
 }
