@@ -200,18 +200,18 @@ public class EnduranceCompleteUI : MonoBehaviour
                     Social.ReportProgress(GPGSIds.achievement_professional_mapper, 100, (success) => { });
                 }
             }
-            // _minList holds whole seconds, not minutes. For example, 12.5 s shows as 12"50 and
-            // 125.25 s shows as 125"25 (hundredths after the quote).
-            int _minList = Mathf.FloorToInt((float)TimeSpan.FromSeconds(EnduranceLevelManager.timeRemaining).TotalSeconds);
-            if (_minList < 100)
+            // Whole seconds, then hundredths after the quote. For example, 12.5 s shows as 12"50
+            // and 125.25 s shows as 125"25.
+            int seconds = Mathf.FloorToInt((float)TimeSpan.FromSeconds(EnduranceLevelManager.timeRemaining).TotalSeconds);
+            if (seconds < 100)
             {
-                instance.timeRem.text = _minList.ToString().PadLeft(2, '0') + "\""
+                instance.timeRem.text = seconds.ToString().PadLeft(2, '0') + "\""
                 + (TimeSpan.FromSeconds(EnduranceLevelManager.timeRemaining).Milliseconds / 10)
                     .ToString().PadLeft(2, '0');
             }
             else
             {
-                instance.timeRem.text = _minList.ToString() + "\""
+                instance.timeRem.text = seconds.ToString() + "\""
                 + (TimeSpan.FromSeconds(EnduranceLevelManager.timeRemaining).Milliseconds / 10)
                     .ToString().PadLeft(2, '0');
             }
