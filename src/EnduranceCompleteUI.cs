@@ -222,7 +222,7 @@ public class EnduranceCompleteUI : MonoBehaviour
             // The score is in hundredths of a second, floored, so 12.5 s remaining submits 1250.
             // The difficulty is passed as its enum value.
             int score = Mathf.FloorToInt(EnduranceLevelManager.timeRemaining * 100);
-            SocialManager.instance.SubmitScoreToLeaderboards(score, EnduranceLevelManager.movesTaken, (int)EnduranceLevelManager._difficulty);
+            SocialManager.instance.SubmitScoreToLeaderboards(score, EnduranceLevelManager.movesTaken, EnduranceLevelManager._difficulty);
         }
         else
         {
@@ -263,7 +263,7 @@ public class EnduranceCompleteUI : MonoBehaviour
     void LoadHiScores()
     {
         // The leaderboard shown follows the difficulty of the run just played.
-        SocialManager.instance.ShowLeaderboard(true, (int)EnduranceLevelManager._difficulty);
+        SocialManager.instance.ShowLeaderboard(true, EnduranceLevelManager._difficulty);
     }
 
     /// <summary>

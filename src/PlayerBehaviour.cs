@@ -476,28 +476,28 @@ public class PlayerBehaviour : MonoBehaviour
                 case -1: // If current walking plane is the floor
                     // Each physics step turns 90*dt/0.25 degrees. With a 0.02 s step that is 7.2
                     // degrees, which adds up to 90 over the roll.
-                    transform.Rotate(new Vector3((float)posDiff.z * 90, 0, (float)posDiff.x * -90) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
-                    transform.Translate((float)posDiff.x * Time.fixedDeltaTime / MOVEMENT_TIME, toDisplace, (float)posDiff.z * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Rotate(new Vector3(posDiff.z * 90, 0, posDiff.x * -90) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Translate(posDiff.x * Time.fixedDeltaTime / MOVEMENT_TIME, toDisplace, posDiff.z * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
                     previousHeight = displacementY;
                     break;
                 case 0: // Positive X wall
-                    transform.Rotate(new Vector3(0, (float)posDiff.z * -90, (float)posDiff.y * 90) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
-                    transform.Translate(toDisplace, (float)posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, (float)posDiff.z * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Rotate(new Vector3(0, posDiff.z * -90, posDiff.y * 90) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Translate(toDisplace, posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, posDiff.z * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
                     previousHeight = displacementY;
                     break;
                 case 1: // Positive Z wall
-                    transform.Rotate(new Vector3((float)posDiff.y * -90, (float)posDiff.x * 90, 0) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
-                    transform.Translate((float)posDiff.x * Time.fixedDeltaTime / MOVEMENT_TIME, (float)posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, toDisplace, Space.World);
+                    transform.Rotate(new Vector3(posDiff.y * -90, posDiff.x * 90, 0) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Translate(posDiff.x * Time.fixedDeltaTime / MOVEMENT_TIME, posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, toDisplace, Space.World);
                     previousHeight = displacementY;
                     break;
                 case 2: // Negative X wall
-                    transform.Rotate(new Vector3(0, (float)posDiff.z * 90, (float)posDiff.y * -90) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
-                    transform.Translate(-toDisplace, (float)posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, (float)posDiff.z * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Rotate(new Vector3(0, posDiff.z * 90, posDiff.y * -90) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Translate(-toDisplace, posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, posDiff.z * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
                     previousHeight = displacementY;
                     break;
                 case 3: // Negative Z wall
-                    transform.Rotate(new Vector3((float)posDiff.y * 90, (float)posDiff.x * -90, 0) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
-                    transform.Translate((float)posDiff.x * Time.fixedDeltaTime / MOVEMENT_TIME, (float)posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, -toDisplace, Space.World);
+                    transform.Rotate(new Vector3(posDiff.y * 90, posDiff.x * -90, 0) * Time.fixedDeltaTime / MOVEMENT_TIME, Space.World);
+                    transform.Translate(posDiff.x * Time.fixedDeltaTime / MOVEMENT_TIME, posDiff.y * Time.fixedDeltaTime / MOVEMENT_TIME, -toDisplace, Space.World);
                     previousHeight = displacementY;
                     break;
                 case 4: // Bottom -x wall

@@ -44,7 +44,7 @@ public class TimeTrialSelect : MonoBehaviour
                 #region medaled
                 if (GameManager.playerData.dhthd[data.levelId] == PlayerData.dablbh.jxcwh)
                 {
-                    btn = Instantiate(timeTrialBtnPrefab, transform) as Button;
+                    btn = Instantiate(timeTrialBtnPrefab, transform);
                     btn.transform.localPosition = new Vector2(0, btnGap);
                     Destroy(btn.transform.FindChild("Hidden").gameObject);
                     btn.transform.FindChild("Icon").GetComponent<Image>().sprite = data.icon;
@@ -133,7 +133,7 @@ public class TimeTrialSelect : MonoBehaviour
                 #region unmedaled
                 else
                 {
-                    btn = Instantiate(timeTrialBtnPrefab, transform) as Button;
+                    btn = Instantiate(timeTrialBtnPrefab, transform);
                     btn.transform.localPosition = new Vector2(0, btnGap);
                     btn.onClick.AddListener(() => ButtonManager.instance.LoadTimeTrial(data.levelId));
                     btnGap -= SPACING;
@@ -142,7 +142,7 @@ public class TimeTrialSelect : MonoBehaviour
             }
             else
             {
-                btn = Instantiate(timeTrialBtnPrefab, transform) as Button;
+                btn = Instantiate(timeTrialBtnPrefab, transform);
                 btn.transform.localPosition = new Vector2(0, btnGap);
                 btn.onClick.AddListener(() => ButtonManager.instance.LoadTimeTrial(data.levelId));
                 btnGap -= SPACING;
