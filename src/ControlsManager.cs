@@ -25,12 +25,10 @@ public class ControlsManager : MonoBehaviour
         // Puts the controls at the bottom-left screen corner ten units from the camera, then
         // offsets them by (3.5, 3).
         transform.position = cam.ScreenToWorldPoint(new Vector3(0, 0, 10));
-        Vector3 btnPos = transform.localPosition + new Vector3(3.5f, 3);
-        transform.localPosition = btnPos;
+        transform.localPosition += new Vector3(3.5f, 3);
 
         // Raycasts hit every layer except layer 9.
-        layerMask = 1 << 9;
-        layerMask = ~layerMask;
+        layerMask = ~(1 << 9);
 
         // The tutorial keeps its own button layout, so the saved control type is not applied
         // there.

@@ -552,8 +552,7 @@ public class PlayerBehaviour : MonoBehaviour
             t -= Time.fixedDeltaTime;
 
             // Continuous transformation
-            Vector3 newPos = Vector3.Lerp(pos, pos + posDiff, (MOVEMENT_TIME - t) / MOVEMENT_TIME);
-            transform.position = newPos;
+            transform.position = Vector3.Lerp(pos, pos + posDiff, (MOVEMENT_TIME - t) / MOVEMENT_TIME);
 
             yield return new WaitForFixedUpdate();
         }
