@@ -47,7 +47,7 @@ public class ButtonManager : MonoBehaviour
                     GameManager.playerData.yxabhw++;
 
                     // On difficulty 3 every step costs two seconds from the shared countdown.
-                    if(EnduranceLevelManager._difficulty == 3)
+                    if(EnduranceLevelManager._difficulty == (int)EnduranceLevelManager.Difficulty.hard)
                     {
                         EnduranceLevelManager.timeRemaining -= 2;
                     }
@@ -134,7 +134,7 @@ public class ButtonManager : MonoBehaviour
                         }
 
                         // Outside difficulty 1 a camera turn also counts as a move.
-                        if(EnduranceLevelManager._difficulty != 1)
+                        if(EnduranceLevelManager._difficulty != (int)EnduranceLevelManager.Difficulty.easy)
                         {
                             EnduranceLevelManager.instance.IncrementMove();
                         }

@@ -59,7 +59,7 @@ public class CompleteUI : MonoBehaviour
     /// </summary>
     public static void Load()
     {
-        AudioManager.PlaySFX(2);
+        AudioManager.PlaySFX((int)AudioID.Complete);
 
         instance.StartCoroutine(instance.ShowUI());
         instance.StartCoroutine(CameraBehaviour.EndAnimUI());

@@ -101,15 +101,15 @@ public class EnduranceLevelManager : MonoBehaviour
         if(!levelStarted)
         {
             PlayerBehaviour.instance.isSlipping = true;
-            switch(_difficulty)
+            switch((Difficulty)_difficulty)
             {
-                case 1:
+                case Difficulty.easy:
                     timeRemaining = 45;
                     break;
-                case 2:
+                case Difficulty.normal:
                     timeRemaining = 30;
                     break;
-                case 3:
+                case Difficulty.hard:
                     timeRemaining = 60;
                     break;
             }
@@ -256,7 +256,7 @@ public class EnduranceLevelManager : MonoBehaviour
     public static void ReachedGoal()
     {
         // A close-call achievement needs difficulty 3 and under ten seconds left.
-        if(_difficulty == 3 && timeRemaining < 10)
+        if(_difficulty == (int)Difficulty.hard && timeRemaining < 10)
         {
             UnityEngine.Social.ReportProgress("ACHIEVEMENT_ID_FRENZY_CLOSE_CALL", 100, success => { });
         }
@@ -296,12 +296,12 @@ public class EnduranceLevelManager : MonoBehaviour
 
         // A secret grants extra time only once per level: five seconds on difficulty 2, ten on 3,
         // none on 1. The flag clears when a goal is reached.
-        if(_difficulty == 2 && !secretExt)
+        if(_difficulty == (int)Difficulty.normal && !secretExt)
         {
             TimeExtension(5);
             secretExt = true;
         }
-        else if(_difficulty == 3 && !secretExt)
+        else if(_difficulty == (int)Difficulty.hard && !secretExt)
         {
             TimeExtension(10);
             secretExt = true;
@@ -346,7 +346,7 @@ public class EnduranceLevelManager : MonoBehaviour
         levelTransition = true;
 
         // Difficulty 3 uses the level's frenzied time bonus.
-        if(_difficulty == 3)
+        if(_difficulty == (int)Difficulty.hard)
         {
             TimeExtension(_levelData.timeGivenFrenzied);
         }

@@ -10,7 +10,7 @@ public class SecretFloorBehaviour : MonoBehaviour
         // Secret floors exist only in endurance mode above difficulty 1. Otherwise the whole
         // parent object is removed.
         if (!GameManager.endurance) { Destroy(transform.parent.gameObject); }
-        else if (EnduranceLevelManager._difficulty == 1) { Destroy(transform.parent.gameObject); }
+        else if (EnduranceLevelManager._difficulty == (int)EnduranceLevelManager.Difficulty.easy) { Destroy(transform.parent.gameObject); }
         else if (EnduranceLevelManager.secretExt)
         {
             // secretExt starts the floor already locked, so stepping on it gives no unlock sound

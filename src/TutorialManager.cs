@@ -229,7 +229,7 @@ public class TutorialManager : MonoBehaviour
         GameManager.tutorial = false;
         PlayerBehaviour.instance.isMoving = true;
 
-        AudioManager.PlaySFX(2);
+        AudioManager.PlaySFX((int)AudioID.Complete);
 
         instance.StartCoroutine(instance.ShowUI());
         instance.StartCoroutine(CameraBehaviour.EndAnimUI());
